@@ -307,10 +307,11 @@ namespace Graph2nd
 		{
 			try{
 				if(openFileDialog.ShowDialog(this)==DialogResult.OK){
-					// A fresh Status is built before loading, so values missing from the file are
-					// not carried over from the previous settings.
-					status=new FRA5012.Status();
-					status.loadFromXml(openFileDialog.FileName);
+					// A fresh Status is built for loading, so values missing from the file are
+					// not carried over; it replaces the old one only once loading succeeds.
+					FRA5012.Status loaded=new FRA5012.Status();
+					loaded.loadFromXml(openFileDialog.FileName);
+					status=loaded;
 					update();
 				}
 			}catch{

@@ -98,11 +98,11 @@ namespace Graph2nd
 			{
 				if( this.openFileDialog.ShowDialog(this) == DialogResult.OK )
 				{
-					// A new status is loaded before it replaces anything in the panels; if loading
-					// throws, update is skipped, but the form already points at the partly loaded
-					// object.
-					this.status = new FRA5014.Status();
-					this.status.loadFromXml( openFileDialog.FileName );
+					// A new status is loaded and taken only once loading succeeds; if loading
+					// throws, the form and the panels keep the old one.
+					FRA5014.Status loaded = new FRA5014.Status();
+					loaded.loadFromXml( openFileDialog.FileName );
+					this.status = loaded;
 					this.update();
 				}
 			}

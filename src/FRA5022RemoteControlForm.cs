@@ -280,10 +280,11 @@ namespace Graph2nd {
 			try
 			{
 				if( openFileDialog.ShowDialog(this) == DialogResult.OK ) {
-					// A fresh Status is created before loading, so a failed load still replaces
-					// status without the panels being told.
-					status = new FRA5022.Status();
-					status.loadFromXml(openFileDialog.FileName);
+					// A fresh Status is loaded and taken only once loading succeeds, so a failed
+					// load leaves status and the panels as they were.
+					FRA5022.Status loaded = new FRA5022.Status();
+					loaded.loadFromXml(openFileDialog.FileName);
+					status = loaded;
 					update();
 				}
 			}

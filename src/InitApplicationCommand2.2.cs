@@ -6,7 +6,7 @@ namespace Graph2nd
     /// Runs at startup; saves settings, ensures the batch data folder exists, and writes a default
     /// device setting file only when none exists, so user edits are kept.
     /// </summary>
-    class InitApplicationCommand2 : GraphLib.InitApplicationCommand
+    partial class InitApplicationCommand2 : GraphLib.InitApplicationCommand
     {
         public override object execute(GraphLib.ProgressiveCommandExecuter executer)
         {

@@ -5,7 +5,7 @@ namespace Graph2nd
 	/// <summary>
 	/// アプリケーションを初期状態に戻す
 	/// </summary>
-	public class InitApplicationCommand2 : GraphLib.Command
+	public partial class InitApplicationCommand2 : GraphLib.Command
 	{
 		/// <summary>
 		/// 実行

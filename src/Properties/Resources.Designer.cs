@@ -5,6 +5,7 @@ namespace Graph2nd.Properties {
     using System.Globalization;
     using System.ComponentModel;
     using System.Runtime.CompilerServices;
+    using System.CodeDom.Compiler;
 
     [GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0"), DebuggerNonUserCodeAttribute(), CompilerGeneratedAttribute(), EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
     internal class Resources {

@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Graph2nd.Tests
+{
+	/// <summary>
+	/// Temporary files and the closing of dialogs that the code under test shows modally.
+	/// </summary>
+	static class Support
+	{
+		public static string TempFile(string content)
+		{
+			string path = Path.GetTempFileName();
+			File.WriteAllText(path, content);
+			return path;
+		}
+
+		/// <summary>
+		/// A control and all the controls inside it.
+		/// </summary>
+		public static IEnumerable<Control> All(Control root)
+		{
+			yield return root;
+			foreach (Control child in root.Controls)
+			{
+				foreach (Control control in All(child))
+				{
+					yield return control;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Closes every modal dialog that opens while it runs (message boxes, for instance) and
+		/// keeps the texts they showed.
+		/// </summary>
+		public class DialogCloser : System.IDisposable
+		{
+			private readonly Timer timer = new Timer();
+			public readonly List<string> Texts = new List<string>();
+
+			public DialogCloser()
+			{
+				timer.Interval = 100;
+				timer.Tick += delegate
+				{
+					foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+					{
+						Texts.Add(form.Text + ": " + string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)));
+						form.Close();
+					}
+				};
+				timer.Start();
+			}
+
+			public void Dispose()
+			{
+				timer.Dispose();
+			}
+		}
+	}
+}
