@@ -12,11 +12,6 @@ namespace Graph2nd.Tests
 	/// </summary>
 	public class DataTests
 	{
-		private static MeasuredData open(string content)
-		{
-			return new MeasuredDataFactory2().fromFile(Support.TempFile(content));
-		}
-
 		private static void assertPoint(MeasuredDataContent content, int index, double f, double g, double p)
 		{
 			MeasuredDataContent.OperatedData point = content.Points[index];
@@ -28,21 +23,21 @@ namespace Graph2nd.Tests
 		[Test]
 		public void OpensEachHeadedLayoutAndHeaderlessData()
 		{
-			MeasuredData fgp = open("F,G,P\n10,1,0,0.5,-45\n100,0.5,-30,0.25,-60\n");
+			MeasuredData fgp = Support.OpenCsv("F,G,P\n10,1,0,0.5,-45\n100,0.5,-30,0.25,-60\n");
 			Assert.AreEqual(new AxisSetFGP(), fgp.DisplaySetting);
 			Assert.AreEqual(2, fgp.Contents.Count);
 			assertPoint(fgp.Contents[1], 1, 100, 0.25, -60);
 			Assert.AreEqual(TraceSetting.DefaultColorTable[2], fgp.TraceSettings[1].Color1);
 
-			MeasuredData fgdbp = open(" F , GdB , P\n100,-20,-45\n");
+			MeasuredData fgdbp = Support.OpenCsv(" F , GdB , P\n100,-20,-45\n");
 			Assert.AreEqual(new AxisSetFGdBP(), fgdbp.DisplaySetting);
 			assertPoint(fgdbp.Contents[0], 0, 100, 0.1, -45);
 
-			MeasuredData fab = open("F,A,B\n100,3,4\n");
+			MeasuredData fab = Support.OpenCsv("F,A,B\n100,3,4\n");
 			Assert.AreEqual(new AxisSetFAB(), fab.DisplaySetting);
 			assertPoint(fab.Contents[0], 0, 100, 5, Math.Atan2(4, 3) * 180 / Math.PI);
 
-			MeasuredData headerless = open("100,1,0\n200,2,90\n");
+			MeasuredData headerless = Support.OpenCsv("100,1,0\n200,2,90\n");
 			Assert.IsNull(headerless.DisplaySetting);
 			Assert.AreEqual(2, headerless.Contents[0].Points.Length);
 			assertPoint(headerless.Contents[0], 1, 200, 2, 90);
@@ -51,14 +46,14 @@ namespace Graph2nd.Tests
 		[Test]
 		public void ReportsTheLineOfAnInvalidValue()
 		{
-			FormatException error = Assert.Throws<FormatException>(() => open("F,G,P\n10,1,0\n20,x,0\n"));
+			FormatException error = Assert.Throws<FormatException>(() => Support.OpenCsv("F,G,P\n10,1,0\n20,x,0\n"));
 			Assert.AreEqual("This file contains invalid value at line 3", error.Message);
 		}
 
 		[Test]
 		public void SavesInEachFormatAndReadsBackEqual()
 		{
-			MeasuredData data = open("F,G,P\n10,1,10,0.5,-45\n1000,0.123456789,-170.5,2,135\n");
+			MeasuredData data = Support.OpenCsv("F,G,P\n10,1,10,0.5,-45\n1000,0.123456789,-170.5,2,135\n");
 			foreach (AxisSet format in new AxisSet[] { new AxisSetFGP(), new AxisSetFGdBP(), new AxisSetFAB(), null })
 			{
 				string path = Path.GetTempFileName();
@@ -83,7 +78,7 @@ namespace Graph2nd.Tests
 		[Test]
 		public void ZeroGainHasNoDecibelsSoThatFormatIsNotOffered()
 		{
-			MeasuredData data = open("10,1,0\n20,0,0\n");
+			MeasuredData data = Support.OpenCsv("10,1,0\n20,0,0\n");
 			Assert.IsFalse(new AxisSetFGdBP().isAcceptable(data));
 			Assert.IsTrue(new AxisSetFGP().isAcceptable(data));
 			Assert.IsTrue(new AxisSetFAB().isAcceptable(data));

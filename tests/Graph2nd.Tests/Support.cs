@@ -18,6 +18,14 @@ namespace Graph2nd.Tests
 		}
 
 		/// <summary>
+		/// Opens CSV data as the main window does.
+		/// </summary>
+		public static GraphLib.MeasuredData OpenCsv(string content)
+		{
+			return new MeasuredDataFactory2().fromFile(TempFile(content));
+		}
+
+		/// <summary>
 		/// A control and all the controls inside it.
 		/// </summary>
 		public static IEnumerable<Control> All(Control root)

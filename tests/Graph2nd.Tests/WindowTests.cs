@@ -15,11 +15,6 @@ namespace Graph2nd.Tests
 	/// </summary>
 	public class WindowTests
 	{
-		private static MeasuredData open(string content)
-		{
-			return new MeasuredDataFactory2().fromFile(Support.TempFile(content));
-		}
-
 		private static GraphForm showNew(MeasuredData data)
 		{
 			GraphSettingFormInterface form = new SettingFormFactory2().createGraphSettingForm(data);
@@ -77,7 +72,7 @@ namespace Graph2nd.Tests
 		[Test]
 		public void GraphDrawsEachTraceInItsColours()
 		{
-			using (GraphForm graph = showNew(open("F,G,P\n10,1,0,0.5,-45\n100,0.5,-30,0.25,-60\n1000,0.1,-80,0.05,-90\n")))
+			using (GraphForm graph = showNew(Support.OpenCsv("F,G,P\n10,1,0,0.5,-45\n100,0.5,-30,0.25,-60\n1000,0.1,-80,0.05,-90\n")))
 			using (Bitmap bitmap = draw(graph))
 			{
 				Assert.AreEqual(new AxisSetFGP(), graph.AxisSet);
@@ -92,7 +87,7 @@ namespace Graph2nd.Tests
 		[Test]
 		public void DisplaySettingChangesTheGraph()
 		{
-			using (GraphForm graph = showNew(open("10,1,0\n100,0.5,-45\n1000,0.1,-80\n")))
+			using (GraphForm graph = showNew(Support.OpenCsv("10,1,0\n100,0.5,-45\n1000,0.1,-80\n")))
 			{
 				Axis vertical1 = new Axis("B", false);
 				vertical1.Auto = false;
@@ -119,7 +114,7 @@ namespace Graph2nd.Tests
 		[Test]
 		public void TitleIsCutAtSixtyUnits()
 		{
-			MeasuredData data = open("10,1,0\n");
+			MeasuredData data = Support.OpenCsv("10,1,0\n");
 			GraphSetting title = new GraphSettingForm2(data).GraphSetting;
 			string text = new string('a', 25) + new string('\u6F22', 20);
 			title = new GraphSetting(text, title.Color, title.Width, title.Height, title.FileNameFont,
@@ -131,9 +126,9 @@ namespace Graph2nd.Tests
 		[Test]
 		public void AutoRangeFollowsTheShownData()
 		{
-			MeasuredData small = open("10,1,0\n100,0.1,-45\n");
+			MeasuredData small = Support.OpenCsv("10,1,0\n100,0.1,-45\n");
 			small.Filename = "small";
-			MeasuredData large = open("10,10,0\n100,0.1,-90\n");
+			MeasuredData large = Support.OpenCsv("10,10,0\n100,0.1,-90\n");
 			large.Filename = "large";
 			GraphSettingForm2 form = new GraphSettingForm2(new MeasuredData[] { small, large });
 			Assert.IsTrue(form.Vertical1Axis.Auto);
