@@ -56,7 +56,6 @@ namespace GraphLib
 		public bool Log
 		{
 			get { return log; }
-			set { log = value; }
 		}
 
 		/// <summary>
@@ -76,11 +75,6 @@ namespace GraphLib
 				case "B": return point.Gain * Math.Sin(radian);
 				default: return -point.Gain * Math.Sin(radian);
 			}
-		}
-
-		public override string ToString()
-		{
-			return name;
 		}
 	}
 

@@ -27,8 +27,9 @@ namespace GraphLib
 		/// <summary>
 		/// Writes the data as CSV and closes the stream. With a format, a header line of its axis
 		/// names comes first; without one, the axes on display are written with no header. Each
-		/// row is the horizontal value of the point, then the vertical values of each trace that
-		/// has that point.
+		/// row is one point: with the frequency on the horizontal axis, the frequency, then the
+		/// vertical values of each trace that has that point; otherwise each such trace writes its
+		/// own horizontal value, then its vertical values.
 		/// </summary>
 		public void writeToStream(Stream stream, AxisSet format)
 		{
@@ -53,6 +54,10 @@ namespace GraphLib
 					StringBuilder line = new StringBuilder(toText(axes.Horizontal.valueOf(contents[0].Points[i])));
 					for (int trace = 0; trace < contents.Count && i < contents[trace].Points.Length; trace++)
 					{
+						if (trace > 0 && axes.Horizontal.Name != "F")
+						{
+							line.Append(',').Append(toText(axes.Horizontal.valueOf(contents[trace].Points[i])));
+						}
 						foreach (Axis axis in verticals)
 						{
 							line.Append(',').Append(toText(axis.valueOf(contents[trace].Points[i])));

@@ -35,13 +35,6 @@ namespace GraphLib
 			deviceList.Columns.Add("Resource", 200);
 			deviceList.Columns.Add("*IDN?", 250);
 			deviceList.SelectedIndexChanged += delegate { okButton.Enabled = chosen() != null; };
-			deviceList.DoubleClick += delegate
-			{
-				if (chosen() != null)
-				{
-					DialogResult = DialogResult.OK;
-				}
-			};
 
 			okButton = new Button();
 			okButton.Text = "OK";

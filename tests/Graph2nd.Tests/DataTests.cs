@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 using GraphLib;
@@ -71,6 +72,24 @@ namespace Graph2nd.Tests
 						MeasuredDataContent.OperatedData point = data.Contents[trace].Points[i];
 						assertPoint(back.Contents[trace], i, point.Frequency, point.Gain, point.Phase);
 					}
+				}
+			}
+
+			// Without F on the horizontal axis each trace keeps its own horizontal value: A1, -B1, A2, -B2.
+			string plain = Path.GetTempFileName();
+			new DataPlot(data, new AxisSetAminusB()).writeToStream(new FileStream(plain, FileMode.Create), null);
+			string[] rows = File.ReadAllLines(plain);
+			Assert.AreEqual(2, rows.Length);
+			for (int i = 0; i < 2; i++)
+			{
+				string[] values = rows[i].Split(',');
+				Assert.AreEqual(4, values.Length);
+				for (int trace = 0; trace < 2; trace++)
+				{
+					MeasuredDataContent.OperatedData point = data.Contents[trace].Points[i];
+					double radian = point.Phase * Math.PI / 180;
+					Assert.AreEqual(point.Gain * Math.Cos(radian), double.Parse(values[2 * trace], CultureInfo.InvariantCulture), 1e-12);
+					Assert.AreEqual(-point.Gain * Math.Sin(radian), double.Parse(values[2 * trace + 1], CultureInfo.InvariantCulture), 1e-12);
 				}
 			}
 		}
