@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using System.Xml;
 using GraphLib;
@@ -70,7 +71,7 @@ namespace Graph2nd
 					} else if (statusname == "SENS:DATA:SPOT:LIM:PHAS:MAX" || statusname == "SENS:DATA:SPOT:LIM:PHAS:MIN") {
 						// Double.Parse throws on a non-numeric value; the catch below turns that
 						// into a generic failure.
-						query = String.Format("{0} {1}, 0, 0", statusname, Double.Parse(value) % 360);
+						query = String.Format(CultureInfo.InvariantCulture, "{0} {1}, 0, 0", statusname, Double.Parse(value, CultureInfo.InvariantCulture) % 360);
 					} else if (statusname == "SENS:DATA:SPOT:LIM:GAIN:MAX" || statusname == "SENS:DATA:SPOT:LIM:GAIN:MIN") {
 						query = String.Format("{0} {1}, 0, 0", statusname, value);
 					} else {
@@ -189,9 +190,9 @@ namespace Graph2nd
 			
 				for (int j = 0; j < nTiems; j++) {
 					operated[0][j] = new MeasuredDataContent.OperatedData(
-						Double.Parse(values[j * Count + 0]),
-						Math.Pow(10, Double.Parse(values[j * Count + 1]) / 20),
-						Double.Parse(values[j * Count + 2]));
+						Double.Parse(values[j * Count + 0], CultureInfo.InvariantCulture),
+						Math.Pow(10, Double.Parse(values[j * Count + 1], CultureInfo.InvariantCulture) / 20),
+						Double.Parse(values[j * Count + 2], CultureInfo.InvariantCulture));
 				}
 
 				MeasuredDataContentCollection mdata = new MeasuredDataContentCollection();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using System.Xml;
 using GraphLib;
@@ -419,9 +420,9 @@ namespace Graph2nd
                 for (int i =0; i < divideNum; i++){
                     // Gain arrives in dB and is stored as a linear ratio: 20 dB becomes 10^(20/20)
                     // = 10 and -6 dB about 0.501. Phase is stored unchanged.
-                    table[0][i] = new MeasuredDataContent.OperatedData(double.Parse(data[i*sweepNum]),Math.Pow(10.0,double.Parse(data[i*sweepNum+1])/20.0),double.Parse(data[i*sweepNum+2]));
-                    table[1][i] = new MeasuredDataContent.OperatedData(double.Parse(data[i*sweepNum]),Math.Pow(10.0,double.Parse(data[i*sweepNum+3])/20.0),double.Parse(data[i*sweepNum+4]));
-                    table[2][i] = new MeasuredDataContent.OperatedData(double.Parse(data[i*sweepNum]),Math.Pow(10.0,double.Parse(data[i*sweepNum+5])/20.0),double.Parse(data[i*sweepNum+6]));
+                    table[0][i] = new MeasuredDataContent.OperatedData(double.Parse(data[i*sweepNum],CultureInfo.InvariantCulture),Math.Pow(10.0,double.Parse(data[i*sweepNum+1],CultureInfo.InvariantCulture)/20.0),double.Parse(data[i*sweepNum+2],CultureInfo.InvariantCulture));
+                    table[1][i] = new MeasuredDataContent.OperatedData(double.Parse(data[i*sweepNum],CultureInfo.InvariantCulture),Math.Pow(10.0,double.Parse(data[i*sweepNum+3],CultureInfo.InvariantCulture)/20.0),double.Parse(data[i*sweepNum+4],CultureInfo.InvariantCulture));
+                    table[2][i] = new MeasuredDataContent.OperatedData(double.Parse(data[i*sweepNum],CultureInfo.InvariantCulture),Math.Pow(10.0,double.Parse(data[i*sweepNum+5],CultureInfo.InvariantCulture)/20.0),double.Parse(data[i*sweepNum+6],CultureInfo.InvariantCulture));
                 }
                 MeasuredDataContentCollection list = new MeasuredDataContentCollection();
                 for (int i = 0; i < table.Length;i++){

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using System.Xml;
 using GraphLib;
@@ -176,9 +177,9 @@ namespace Graph2nd
 			
 				for (int j = 0; j < nTiems; j++) {
 					operated[j] = new MeasuredDataContent.OperatedData(
-						Double.Parse(values[j * 3 + 0]),
-						Double.Parse(values[j * 3 + 1]),
-						Double.Parse(values[j * 3 + 2]));
+						Double.Parse(values[j * 3 + 0], CultureInfo.InvariantCulture),
+						Double.Parse(values[j * 3 + 1], CultureInfo.InvariantCulture),
+						Double.Parse(values[j * 3 + 2], CultureInfo.InvariantCulture));
 				}
 				notify("", 1);
 				return new MeasuredDataContentOperated(operated);

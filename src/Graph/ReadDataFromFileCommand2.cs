@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using GraphLib;
 using System.Collections;
@@ -88,9 +89,9 @@ namespace Graph {
                     if(firstLine!="") {
                         string[] tmp=firstLine.Split(',');
                         for(int i=0,j=1;j<tmp.Length;j+=2,i++) {
-                            double col0=double.Parse(tmp[0]);
-                            double col1=double.Parse(tmp[j]);
-                            double col2=double.Parse(tmp[j+1]);
+                            double col0=double.Parse(tmp[0],CultureInfo.InvariantCulture);
+                            double col1=double.Parse(tmp[j],CultureInfo.InvariantCulture);
+                            double col2=double.Parse(tmp[j+1],CultureInfo.InvariantCulture);
                             temp[i].Add(getData(col0,col1,col2));
                         }
                     }
@@ -102,9 +103,9 @@ namespace Graph {
                         // this loop throw. The catch below reports every such failure as a
                         // FormatException with the line number.
                         for(int i=0,j=1;j<tmp.Length;j+=2,i++) {
-                            double col0=double.Parse(tmp[0]);
-                            double col1=double.Parse(tmp[j]);
-                            double col2=double.Parse(tmp[j+1]);
+                            double col0=double.Parse(tmp[0],CultureInfo.InvariantCulture);
+                            double col1=double.Parse(tmp[j],CultureInfo.InvariantCulture);
+                            double col2=double.Parse(tmp[j+1],CultureInfo.InvariantCulture);
                             temp[i].Add(getData(col0,col1,col2));
                         }
                     }

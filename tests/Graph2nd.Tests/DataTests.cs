@@ -21,7 +21,7 @@ namespace Graph2nd.Tests
 			Assert.AreEqual(p, point.Phase, 1e-9);
 		}
 
-		[Test]
+		[Test, SetCulture("de-DE")]
 		public void OpensEachHeadedLayoutAndHeaderlessData()
 		{
 			MeasuredData fgp = Support.OpenCsv("F,G,P\n10,1,0,0.5,-45\n100,0.5,-30,0.25,-60\n");

@@ -26,6 +26,7 @@ namespace Graph2nd.Tests
 			return new DeviceFactory2nd(list);
 		}
 
+		[SetCulture("de-DE")]
 		[TestCase("FRA5022", true, "5022-742595", 0, 1, typeof(AxisSetFGdBP))]
 		[TestCase("FRA5014", true, "5014-000001", 0, 3, typeof(AxisSetFGP))]
 		[TestCase("FRA5012", false, "", 2, 1, typeof(AxisSetFGdBP))]
@@ -85,9 +86,10 @@ namespace Graph2nd.Tests
 			((Button)form.Controls.Find(button, true)[0]).PerformClick();
 		}
 
+		[SetCulture("de-DE")]
 		[TestCase("FRA5022", Usb5022, "SENS:DATA:SPOT:LIM:GAIN:MAX", "7", "7")]
 		[TestCase("FRA5014", Usb5014, "SENS:DATA:SPOT:LIM:GAIN:MAX 1", "5", "5")]
-		[TestCase("FRA5012", Gpib5012, "SENS:DATA:SPOT:LIM:PHAS:MAX", "400", "40")]
+		[TestCase("FRA5012", Gpib5012, "SENS:DATA:SPOT:LIM:PHAS:MAX", "400.5", "40.5")]
 		public void RemoteFormLoadsChangesAndAppliesParameters(string model, string resource, string limit, string value, string applied)
 		{
 			using (DeviceInterface device = DeviceFactoryBase.OpenDevice(new DeviceSetting(model, "", resource)))
