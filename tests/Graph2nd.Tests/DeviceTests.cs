@@ -102,6 +102,12 @@ namespace Graph2nd.Tests
 
 				box(form, "FREQ").Text = "1234";
 				box(form, limit).Text = value;
+				// A file that fails to load leaves the edited status in use.
+				using (Support.DialogCloser closer = new Support.DialogCloser(Support.TempFile("<SETTINGS><SWEEP>")))
+				{
+					click(form, "loadFromFileButton");
+					Assert.AreEqual(1, closer.Texts.Count);
+				}
 				click(form, "applyButton");
 				box(form, "FREQ").Text = "";
 				box(form, limit).Text = "";

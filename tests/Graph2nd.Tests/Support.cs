@@ -42,20 +42,27 @@ namespace Graph2nd.Tests
 
 		/// <summary>
 		/// Closes every modal dialog that opens while it runs (message boxes, for instance) and
-		/// keeps the texts they showed.
+		/// keeps the texts they showed; given a file name, it opens that file in a file dialog.
 		/// </summary>
 		public class DialogCloser : System.IDisposable
 		{
 			private readonly Timer timer = new Timer();
 			public readonly List<string> Texts = new List<string>();
 
-			public DialogCloser()
+			public DialogCloser(string fileName = null)
 			{
 				timer.Interval = 100;
 				timer.Tick += delegate
 				{
 					foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
 					{
+						Button open = All(form).OfType<Button>().FirstOrDefault(b => b.Text == "Open");
+						if (fileName != null && open != null)
+						{
+							All(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
+							open.PerformClick();
+							continue;
+						}
 						Texts.Add(form.Text + ": " + string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)));
 						form.Close();
 					}
