@@ -65,9 +65,6 @@ namespace Graph2nd
 						query = String.Format("{0} {1},{2}", statusname, 0, value);
 					} else if (statusname == "MEM:TIT") {
 						query = String.Format("{0} {1},\"{2}\"", statusname, 0, value);
-						// The title is formatted but never sent, because continue skips the
-						// SendString below.
-						continue;
 					} else if (statusname == "SENS:DATA:SPOT:LIM:PHAS:MAX" || statusname == "SENS:DATA:SPOT:LIM:PHAS:MIN") {
 						// Double.Parse throws on a non-numeric value; the catch below turns that
 						// into a generic failure.
@@ -371,62 +368,66 @@ namespace Graph2nd
 				XmlTextReader reader = new XmlTextReader(filename);
 				// No external resolver, so DTDs or entities in the file fetch nothing.
 				reader.XmlResolver = null;
-				while (reader.Read()) {
-					switch (reader.NodeType) {
-						case XmlNodeType.Element :
-							if (reader.Name == "SWEEP") {
-								state = "SWEEP";
-							} else if (reader.Name == "SPOT") {
-								state = "SPOT";
-							} else if (reader.Name == "item") {
-								string name = "";
-								string value = "";
-								while (reader.MoveToNextAttribute()) {
-									if (reader.Name == "name") {
-										name = reader.Value;
-									} else if (reader.Name == "value") {
-										value = reader.Value;
+				try {
+					while (reader.Read()) {
+						switch (reader.NodeType) {
+							case XmlNodeType.Element :
+								if (reader.Name == "SWEEP") {
+									state = "SWEEP";
+								} else if (reader.Name == "SPOT") {
+									state = "SPOT";
+								} else if (reader.Name == "item") {
+									string name = "";
+									string value = "";
+									while (reader.MoveToNextAttribute()) {
+										if (reader.Name == "name") {
+											name = reader.Value;
+										} else if (reader.Name == "value") {
+											value = reader.Value;
+										}
+									}
+									if (state == "SWEEP") {
+										// SortedList.Add throws on a duplicate name within one
+										// section.
+										sweepValues.Add(name, value);
+									} else if (state == "SPOT") {
+										spotValues.Add(name, value);
 									}
 								}
-								if (state == "SWEEP") {
-									// SortedList.Add throws on a duplicate name within one
-									// section.
-									sweepValues.Add(name, value);
-								} else if (state == "SPOT") {
-									spotValues.Add(name, value);
+								break;
+							case XmlNodeType.EndElement :
+								// Closing SWEEP, SPOT or SETTINGS ends the section; item elements are
+								// written with explicit end tags, so their EndElement must not reset
+								// it.
+								if (reader.Name != "item") {
+									state = "";
 								}
-							}
-							break;
-						case XmlNodeType.EndElement :
-							// Closing SWEEP, SPOT or SETTINGS ends the section; item elements are
-							// written with explicit end tags, so their EndElement must not reset
-							// it.
-							if (reader.Name != "item") {
-								state = "";
-							}
-							break;
-						default :
-							break;
+								break;
+							default :
+								break;
+						}
 					}
+				} finally {
+					reader.Close();
 				}
-				reader.Close();
 				
-				// The table is cleared before the lookups, so a missing name throws
-				// KeyNotFoundException with the earlier settings already lost.
-				hashTable.Clear();
+				// The new table replaces the old one only after every lookup, so a missing name
+				// throws KeyNotFoundException with the earlier settings kept.
+				Hashtable table = new Hashtable();
 				for (int i = 0; i < sweepParameters.GetLength(0); i++) {
 					string key = sweepParameters[i, 1];
 					string value = sweepValues[sweepParameters[i, 0]];
-					hashTable.Add(key, value);
+					table.Add(key, value);
 				}
 				for (int i = 0; i < spotParameters.GetLength(0); i++) {
 					string key = spotParameters[i, 1];
 					string value = spotValues[spotParameters[i, 0]];
 					// Keys present in both tables keep the SWEEP value; the SPOT copy is ignored.
-					if (!hashTable.ContainsKey(key)) {
-						hashTable.Add(key, value);
+					if (!table.ContainsKey(key)) {
+						table.Add(key, value);
 					}
 				}
+				hashTable = table;
 			}
 
 			public string this[string key]

@@ -156,64 +156,68 @@ namespace Graph2nd
 
                 XmlTextReader xmlTextReader=new XmlTextReader(filename);
                 xmlTextReader.XmlResolver=null;
-                while(xmlTextReader.Read()) {
-                    switch(xmlTextReader.NodeType) {
-                        case XmlNodeType.Element:
-                            // Section tracking is flat: an item outside SWEEP or SPOT is ignored,
-                            // and any closing tag other than item resets the section.
-                            if(xmlTextReader.Name=="SWEEP") {
-                                element="SWEEP";
-                            }
-                            else if(xmlTextReader.Name=="SPOT") {
-                                element="SPOT";
-                            }
-                            else if(xmlTextReader.Name=="item") {
-                                string name="", value="";
-                                while(xmlTextReader.MoveToNextAttribute()) {
-                                    if(xmlTextReader.Name=="name") {
-                                        name=xmlTextReader.Value;
+                try {
+                    while(xmlTextReader.Read()) {
+                        switch(xmlTextReader.NodeType) {
+                            case XmlNodeType.Element:
+                                // Section tracking is flat: an item outside SWEEP or SPOT is ignored,
+                                // and any closing tag other than item resets the section.
+                                if(xmlTextReader.Name=="SWEEP") {
+                                    element="SWEEP";
+                                }
+                                else if(xmlTextReader.Name=="SPOT") {
+                                    element="SPOT";
+                                }
+                                else if(xmlTextReader.Name=="item") {
+                                    string name="", value="";
+                                    while(xmlTextReader.MoveToNextAttribute()) {
+                                        if(xmlTextReader.Name=="name") {
+                                            name=xmlTextReader.Value;
+                                        }
+                                        else if(xmlTextReader.Name=="value") {
+                                            value=xmlTextReader.Value;
+                                        }
                                     }
-                                    else if(xmlTextReader.Name=="value") {
-                                        value=xmlTextReader.Value;
+                                    if(element=="SWEEP") {
+                                        // SortedList.Add throws on a duplicate name, so an item
+                                        // repeated within one section makes the load fail.
+                                        sweepTable.Add(name,value);
+                                    }
+                                    else if(element=="SPOT") {
+                                        spotTable.Add(name,value);
                                     }
                                 }
-                                if(element=="SWEEP") {
-                                    // SortedList.Add throws on a duplicate name, so an item
-                                    // repeated within one section makes the load fail.
-                                    sweepTable.Add(name,value);
+                                break;
+                            case XmlNodeType.EndElement:
+                                if(xmlTextReader.Name!="item") {
+                                    element="";
                                 }
-                                else if(element=="SPOT") {
-                                    spotTable.Add(name,value);
-                                }
-                            }
-                            break;
-                        case XmlNodeType.EndElement:
-                            if(xmlTextReader.Name!="item") {
-                                element="";
-                            }
-                            break;
+                                break;
+                        }
                     }
+                } finally {
+                    xmlTextReader.Close();
                 }
-                xmlTextReader.Close();
 
-                // The table is cleared before rebuilding, and the indexer below throws
-                // KeyNotFoundException for any table row missing from the file. A failed load
-                // therefore leaves the status empty or partly filled.
-                hashTable.Clear();
+                // The table is rebuilt aside, and the indexer below throws KeyNotFoundException
+                // for any table row missing from the file. A failed load therefore leaves the
+                // status as it was.
+                Hashtable table=new Hashtable();
                 for(int i=0;i<sweepParameters.GetLength(0);i++) {
                     string key=sweepParameters[i,1];
                     string value=sweepTable[sweepParameters[i,0]];
-                    hashTable.Add(key,value);
+                    table.Add(key,value);
                 }
                 for(int i=0;i<spotParameters.GetLength(0);i++) {
                     string key=spotParameters[i,1];
                     string value=spotTable[spotParameters[i,0]];
                     // Shared keys already came from the SWEEP section, so its value wins over the
                     // SPOT copy.
-                    if(!hashTable.ContainsKey(key)) {
-                        hashTable.Add(key,value);
+                    if(!table.ContainsKey(key)) {
+                        table.Add(key,value);
                     }
                 }
+                hashTable=table;
             }
 
             /// <summary>
@@ -255,7 +259,6 @@ namespace Graph2nd
                         command = string.Format("{0} {1},{2}",key,0,value);
                     } else if (key=="MEM:TIT") {
                         command = string.Format("{0} {1},\"{2}\"",key,0,value);
-                        continue;
                     } else if(key.StartsWith("SENS:DATA:SPOT:LIM:GAIN:MAX")||key.StartsWith("SENS:DATA:SPOT:LIM:GAIN:MIN")||key.StartsWith("SENS:DATA:SPOT:LIM:PHAS:MAX")||key.StartsWith("SENS:DATA:SPOT:LIM:PHAS:MIN")) {
                         string[] temp=key.Split(' ');
                         string commandHead = temp[0];

@@ -61,8 +61,6 @@ namespace Graph2nd
 						query = String.Format("{0} {1},{2}", statusname, 0, value);
 					} else if (statusname == "MEM:TIT") {
 						query = String.Format("{0} {1},\"{2}\"", statusname, 0, value);
-						// The title is built but never sent, because continue skips SendString.
-						continue;
 					} else {
 						query = String.Format("{0} {1};", statusname, value);
 					}
@@ -126,9 +124,14 @@ namespace Graph2nd
 					device.Clear();
 					notify("Reading header", 0);
 					// The display coordinate mode is saved before getContent forces mode 1, and
-					// restored after the data has been read.
+					// restored once the data has been read or failed to read.
 					int coor = int.Parse(device.ReadString("DISP:COOR?"));
-					MeasuredDataContent content = getContent();
+					MeasuredDataContent content;
+					try {
+						content = getContent();
+					} finally {
+						device.SendString("DISP:COOR " + coor);
+					}
 			
 					MeasuredDataContentCollection contents = new MeasuredDataContentCollection();
 					contents.Add(content);
@@ -146,7 +149,6 @@ namespace Graph2nd
 							axes = new AxisSetFAB();
 							break;
 					}
-					device.SendString("DISP:COOR " + coor);
 			
 					TraceSettingCollection traceSettings = new TraceSettingCollection();
 					TraceSetting t = new TraceSetting();
@@ -372,60 +374,64 @@ namespace Graph2nd
 				XmlTextReader reader = new XmlTextReader(filename);
 				// External resolution is off, so the file cannot pull in external entities.
 				reader.XmlResolver = null;
-				while (reader.Read()) {
-					switch (reader.NodeType) {
-						case XmlNodeType.Element :
-							if (reader.Name == "SWEEP") {
-								state = "SWEEP";
-							} else if (reader.Name == "SPOT") {
-								state = "SPOT";
-							} else if (reader.Name == "item") {
-								string name = "";
-								string value = "";
-								while (reader.MoveToNextAttribute()) {
-									if (reader.Name == "name") {
-										name = reader.Value;
-									} else if (reader.Name == "value") {
-										value = reader.Value;
+				try {
+					while (reader.Read()) {
+						switch (reader.NodeType) {
+							case XmlNodeType.Element :
+								if (reader.Name == "SWEEP") {
+									state = "SWEEP";
+								} else if (reader.Name == "SPOT") {
+									state = "SPOT";
+								} else if (reader.Name == "item") {
+									string name = "";
+									string value = "";
+									while (reader.MoveToNextAttribute()) {
+										if (reader.Name == "name") {
+											name = reader.Value;
+										} else if (reader.Name == "value") {
+											value = reader.Value;
+										}
+									}
+									if (state == "SWEEP") {
+										// A duplicate name within a section makes Add throw.
+										sweepValues.Add(name, value);
+									} else if (state == "SPOT") {
+										spotValues.Add(name, value);
 									}
 								}
-								if (state == "SWEEP") {
-									// A duplicate name within a section makes Add throw.
-									sweepValues.Add(name, value);
-								} else if (state == "SPOT") {
-									spotValues.Add(name, value);
+								break;
+							case XmlNodeType.EndElement :
+								// Only closing a section element ends it; an item's own end tag must
+								// not reset the section.
+								if (reader.Name != "item") {
+									state = "";
 								}
-							}
-							break;
-						case XmlNodeType.EndElement :
-							// Only closing a section element ends it; an item's own end tag must
-							// not reset the section.
-							if (reader.Name != "item") {
-								state = "";
-							}
-							break;
-						default :
-							break;
+								break;
+							default :
+								break;
+						}
 					}
+				} finally {
+					reader.Close();
 				}
-				reader.Close();
 				
-				// Cleared first: if a name is missing from the file the indexer throws and the
-				// previous settings are gone.
-				hashTable.Clear();
+				// Built aside and taken only when every name is found: if a name is missing from
+				// the file the indexer throws and the previous settings stay.
+				Hashtable table = new Hashtable();
 				for (int i = 0; i < sweepParameters.GetLength(0); i++) {
 					string key = sweepParameters[i, 1];
 					string value = sweepValues[sweepParameters[i, 0]];
-					hashTable.Add(key, value);
+					table.Add(key, value);
 				}
 				for (int i = 0; i < spotParameters.GetLength(0); i++) {
 					string key = spotParameters[i, 1];
 					string value = spotValues[spotParameters[i, 0]];
 					// Shared keys keep the SWEEP value; the SPOT entry is skipped.
-					if (!hashTable.ContainsKey(key)) {
-						hashTable.Add(key, value);
+					if (!table.ContainsKey(key)) {
+						table.Add(key, value);
 					}
 				}
+				hashTable = table;
 			}
 
 			public string this[string key]
