@@ -263,8 +263,8 @@ namespace Graph2nd
                 {
                     device.SendString( "" );
                 }
-                // The dialog closes without a DialogResult, so callers cannot tell OK from closing
-                // the window.
+                // The dialog closes with OK, so callers can tell it from closing the window.
+                this.DialogResult = DialogResult.OK;
                 this.Close();
             }
             catch

@@ -16,7 +16,7 @@ namespace Graph2nd
 		private GraphLib.DeviceController controller;
 		private FRA5014.Status status;
 		private Label[] labels;
-		private TextBox[] textBoxes;
+		private TextBox[] textBoxes=new TextBox[0];
 
 		#region コンストラクタおよびデストラクタ
 		/// <summary>
@@ -66,13 +66,13 @@ namespace Graph2nd
 
 				// The first half of the rows fill the left column and the rest fill the right. For
 				// example, with n=5, rows 0 to 2 go on the left and rows 3 and 4 start at the top
-				// of the right column, since 5/2 is 2.
+				// of the right column, since (5+1)/2 is 3.
 				if(i*2<n){
 					labels[i].Location=new Point(left, i*30+top);
 					textBoxes[i].Location=new Point(left+190, i*30+top);
 				}else{
-					labels[i].Location=new Point(left+330, (i-n/2)*30+top);
-					textBoxes[i].Location=new Point(left+520, (i-n/2)*30+top);
+					labels[i].Location=new Point(left+330, (i-(n+1)/2)*30+top);
+					textBoxes[i].Location=new Point(left+520, (i-(n+1)/2)*30+top);
 				}
 
 

@@ -347,20 +347,26 @@ namespace Graph2nd
             // 
             // numericUpDownDCBias
             // 
+            this.numericUpDownDCBias.DecimalPlaces = 3;
             this.numericUpDownDCBias.Location = new System.Drawing.Point(181, 135);
             this.numericUpDownDCBias.Maximum = new decimal(new int[] {
-            1000,
+            1,
             0,
             0,
             0});
+            this.numericUpDownDCBias.Minimum = new decimal(new int[] {
+            1,
+            0,
+            0,
+            -2147483648});
             this.numericUpDownDCBias.Name = "numericUpDownDCBias";
             this.numericUpDownDCBias.Size = new System.Drawing.Size(64, 14);
             this.numericUpDownDCBias.TabIndex = 3;
             this.numericUpDownDCBias.Value = new decimal(new int[] {
-            1234,
             0,
             0,
-            196608});
+            0,
+            0});
             // 
             // label63
             // 

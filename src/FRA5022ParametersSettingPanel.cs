@@ -16,7 +16,7 @@ namespace Graph2nd
         private FRA5022.Status status;
 
         private Label[] labels;
-        private TextBox[] textBoxes;
+        private TextBox[] textBoxes = new TextBox[0];
 
         private IContainer components = null;
 
@@ -55,8 +55,8 @@ namespace Graph2nd
                 textBoxes[i].TextChanged += new EventHandler( ParametersSettingPanel_TextChanged );
 
                 // Rows in the first half go in the left column, the rest in the right. With 5
-                // rows, i = 0..2 go left and i = 3,4 go right at rows 1 and 2, since length/2 is
-                // 2.
+                // rows, i = 0..2 go left and i = 3,4 go right at rows 0 and 1, since (length+1)/2
+                // is 3.
                 if( i * 2 < length )
                 {
                     labels[i].Location = new System.Drawing.Point( x, i * 30 + y );
@@ -64,8 +64,8 @@ namespace Graph2nd
                 }
                 else
                 {
-                    labels[i].Location = new System.Drawing.Point( x+240, (i - (length/2)) * 30 + y );
-                    textBoxes[i].Location = new System.Drawing.Point( x+370, (i - (length/2)) * 30 + y );
+                    labels[i].Location = new System.Drawing.Point( x+240, (i - ((length+1)/2)) * 30 + y );
+                    textBoxes[i].Location = new System.Drawing.Point( x+370, (i - ((length+1)/2)) * 30 + y );
                 }
 
                 // Setting Text here raises TextChanged, which writes the same value back into

@@ -17,7 +17,8 @@ namespace Graph {
         /// </summary>
         private MeasuredDataContent[] readDataContent(StreamReader reader) {
             CSVReader csv = null;
-            string firstLine=reader.ReadLine();
+            // An empty file reads as an empty first line.
+            string firstLine=reader.ReadLine()??"";
             string[] tmp=firstLine.Split(',');
             for(int i=0;i<tmp.Length;tmp[i]=tmp[i++].Trim()){}
             if(tmp.Length==3) {
