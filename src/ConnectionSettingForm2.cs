@@ -21,7 +21,7 @@ namespace Graph2nd
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.Button okButton;
         private System.Windows.Forms.Button cancelButton;
-        private System.Windows.Forms.NumericUpDown gpidAddressValue;
+        private System.Windows.Forms.NumericUpDown gpibAddressValue;
         private DeviceFactory deviceFactory;
         private DeviceSetting oldSetting;
 
@@ -51,13 +51,13 @@ namespace Graph2nd
             this.label1 = new System.Windows.Forms.Label();
             this.usbGroupBox = new System.Windows.Forms.GroupBox();
             this.gpibGroupBox = new System.Windows.Forms.GroupBox();
-            this.gpidAddressValue = new System.Windows.Forms.NumericUpDown();
+            this.gpibAddressValue = new System.Windows.Forms.NumericUpDown();
             this.label2 = new System.Windows.Forms.Label();
             this.okButton = new System.Windows.Forms.Button();
             this.cancelButton = new System.Windows.Forms.Button();
             this.usbGroupBox.SuspendLayout();
             this.gpibGroupBox.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.gpidAddressValue)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.gpibAddressValue)).BeginInit();
             this.SuspendLayout();
             // 
             // usbButton
@@ -112,7 +112,7 @@ namespace Graph2nd
             // 
             // gpibGroupBox
             // 
-            this.gpibGroupBox.Controls.Add(this.gpidAddressValue);
+            this.gpibGroupBox.Controls.Add(this.gpibAddressValue);
             this.gpibGroupBox.Controls.Add(this.label2);
             this.gpibGroupBox.Enabled = false;
             this.gpibGroupBox.Location = new System.Drawing.Point(83, 67);
@@ -121,17 +121,17 @@ namespace Graph2nd
             this.gpibGroupBox.TabIndex = 3;
             this.gpibGroupBox.TabStop = false;
             // 
-            // gpidAddressValue
+            // gpibAddressValue
             // 
-            this.gpidAddressValue.Location = new System.Drawing.Point(78, 18);
-            this.gpidAddressValue.Maximum = new decimal(new int[] {
+            this.gpibAddressValue.Location = new System.Drawing.Point(78, 18);
+            this.gpibAddressValue.Maximum = new decimal(new int[] {
             30,
             0,
             0,
             0});
-            this.gpidAddressValue.Name = "gpidAddressValue";
-            this.gpidAddressValue.Size = new System.Drawing.Size(46, 19);
-            this.gpidAddressValue.TabIndex = 4;
+            this.gpibAddressValue.Name = "gpibAddressValue";
+            this.gpibAddressValue.Size = new System.Drawing.Size(46, 19);
+            this.gpibAddressValue.TabIndex = 4;
             // 
             // label2
             // 
@@ -185,7 +185,7 @@ namespace Graph2nd
             this.usbGroupBox.PerformLayout();
             this.gpibGroupBox.ResumeLayout(false);
             this.gpibGroupBox.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.gpidAddressValue)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.gpibAddressValue)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -204,7 +204,7 @@ namespace Graph2nd
             this.deviceFactory = deviceFactory;
 
             // The up-down has no minimum set here, so typing '-' is blocked instead.
-            this.gpidAddressValue.KeyPress += new KeyPressEventHandler(gpidAddressValue_KeyPress);
+            this.gpibAddressValue.KeyPress += new KeyPressEventHandler(gpibAddressValue_KeyPress);
 
             DeviceSetting setting = deviceFactory.DeviceList[0];
             oldSetting = setting;
@@ -219,10 +219,10 @@ namespace Graph2nd
             }
             this.serialNoText.Text = setting.usbSerialNo;
             // Throws if the stored address is outside 0 to 30.
-            this.gpidAddressValue.Value = setting.gpibAddress;
+            this.gpibAddressValue.Value = setting.gpibAddress;
         }
 
-        void gpidAddressValue_KeyPress( object sender, KeyPressEventArgs e )
+        void gpibAddressValue_KeyPress( object sender, KeyPressEventArgs e )
         {
             if( e.KeyChar == '-' )
             {
@@ -254,7 +254,7 @@ namespace Graph2nd
                     "",
                     "",
                     this.serialNoText.Text,
-                    (int)this.gpidAddressValue.Value,
+                    (int)this.gpibAddressValue.Value,
                     this.usbButton.Checked
                     );
                 // Sending an empty string only proves the link works; the device is closed right

@@ -126,9 +126,9 @@ namespace Graph2nd
 		{
 			DeviceInterface device;
 
-			public GetMeasuredDataCommand(FRA5012 FRA5012)
+			public GetMeasuredDataCommand(FRA5012 fra5012)
 			{
-				device = FRA5012.device;
+				device = fra5012.device;
 			}
 
 			/// <summary>
@@ -173,19 +173,19 @@ namespace Graph2nd
 				string request;
 				request = "SENS:DATA:SWE?";
 
-				string respone = device.ReadString(request);
+				string response = device.ReadString(request);
 				// The reply is a flat list of triples: frequency, gain in dB, phase.
-				string[] values = respone.Split(',');
+				string[] values = response.Split(',');
 				const int Count = 3;
 				// Integer division drops a trailing partial triple; 10 values give 3 points and
 				// ignore the last one.
-				int nTiems = values.Length / Count;
+				int nItems = values.Length / Count;
 				MeasuredDataContent.OperatedData[][] operated = new MeasuredDataContent.OperatedData[1][];
 				for (int i = 0; i < operated.Length; i++) {
-					operated[i] = new MeasuredDataContent.OperatedData[nTiems];
+					operated[i] = new MeasuredDataContent.OperatedData[nItems];
 				}
 			
-				for (int j = 0; j < nTiems; j++) {
+				for (int j = 0; j < nItems; j++) {
 					operated[0][j] = new MeasuredDataContent.OperatedData(
 						Double.Parse(values[j * Count + 0], CultureInfo.InvariantCulture),
 						Math.Pow(10, Double.Parse(values[j * Count + 1], CultureInfo.InvariantCulture) / 20),
@@ -208,9 +208,9 @@ namespace Graph2nd
 		{
 			DeviceInterface device;
 
-			public GetStatusCommand(FRA5012 FRA5012)
+			public GetStatusCommand(FRA5012 fra5012)
 			{
-				device = FRA5012.device;
+				device = fra5012.device;
 			}
 
 			/// <summary>

@@ -318,8 +318,8 @@ namespace Graph2nd
         /// </summary>
         public class GetStatusCommand:ProgressiveCommand<Status> {
             private DeviceInterface device;
-            public GetStatusCommand(FRA5014 FRA5014) {
-                this.device=FRA5014.device;
+            public GetStatusCommand(FRA5014 fra5014) {
+                this.device=fra5014.device;
             }
             public override Status execute() {
                 try {
@@ -379,8 +379,8 @@ namespace Graph2nd
 
         public class GetMeasuredDataCommand:ProgressiveCommand<MeasuredData> {
             private DeviceInterface device;
-            public GetMeasuredDataCommand(FRA5014 FRA5014) {
-                this.device=FRA5014.device;
+            public GetMeasuredDataCommand(FRA5014 fra5014) {
+                this.device=fra5014.device;
             }
             public override MeasuredData execute() {
                 try {
@@ -414,13 +414,13 @@ namespace Graph2nd
                 // three channels. For example, 70 fields give 10 points; trailing fields short of
                 // a full group are dropped.
                 int sweepNum = 7; // number of sweep parameter
-                int divideNum = data.Length/sweepNum;
+                int pointCount = data.Length/sweepNum;
                 MeasuredDataContent.OperatedData[][] table = new MeasuredDataContent.OperatedData[3][];
 
                 for(int i= 0; i < table.Length; i++){
-                    table[i] = new MeasuredDataContent.OperatedData[divideNum];
+                    table[i] = new MeasuredDataContent.OperatedData[pointCount];
                 }
-                for (int i =0; i < divideNum; i++){
+                for (int i =0; i < pointCount; i++){
                     // Gain arrives in dB and is stored as a linear ratio: 20 dB becomes 10^(20/20)
                     // = 10 and -6 dB about 0.501. Phase is stored unchanged.
                     table[0][i] = new MeasuredDataContent.OperatedData(double.Parse(data[i*sweepNum],CultureInfo.InvariantCulture),Math.Pow(10.0,double.Parse(data[i*sweepNum+1],CultureInfo.InvariantCulture)/20.0),double.Parse(data[i*sweepNum+2],CultureInfo.InvariantCulture));

@@ -171,13 +171,13 @@ namespace Graph2nd
 				device.SendString("DISP:DATA:MEM 0");
 				device.SendString("DISP:COOR 1");
 				notify("Reading data", 0.5f);
-				string respone = device.ReadString("SENS:DATA:SWE?");
-				string[] values = respone.Split(',');
+				string response = device.ReadString("SENS:DATA:SWE?");
+				string[] values = response.Split(',');
 				// Integer division drops a trailing partial triple.
-				int nTiems = values.Length / 3;
-				MeasuredDataContent.OperatedData[] operated = new MeasuredDataContent.OperatedData[nTiems];
+				int nItems = values.Length / 3;
+				MeasuredDataContent.OperatedData[] operated = new MeasuredDataContent.OperatedData[nItems];
 			
-				for (int j = 0; j < nTiems; j++) {
+				for (int j = 0; j < nItems; j++) {
 					operated[j] = new MeasuredDataContent.OperatedData(
 						Double.Parse(values[j * 3 + 0], CultureInfo.InvariantCulture),
 						Double.Parse(values[j * 3 + 1], CultureInfo.InvariantCulture),

@@ -19,16 +19,16 @@ namespace Graph {
             CSVReader csv = null;
             // An empty file reads as an empty first line.
             string firstLine=reader.ReadLine()??"";
-            string[] tmp=firstLine.Split(',');
-            for(int i=0;i<tmp.Length;tmp[i]=tmp[i++].Trim()){}
-            if(tmp.Length==3) {
-                if(tmp[0]=="F"&&tmp[1]=="G"&&tmp[2]=="P") {
+            string[] fields=firstLine.Split(',');
+            for(int i=0;i<fields.Length;fields[i]=fields[i++].Trim()){}
+            if(fields.Length==3) {
+                if(fields[0]=="F"&&fields[1]=="G"&&fields[2]=="P") {
                     csv = new FGPFormatReader(reader);
                     fileFormat=new AxisSetFGP();
-                } else if(tmp[0]=="F"&&tmp[1]=="GdB"&&tmp[2]=="P") {
+                } else if(fields[0]=="F"&&fields[1]=="GdB"&&fields[2]=="P") {
                     csv = new FGdBPFormatReader(reader);
                     fileFormat=new AxisSetFGdBP();
-                } else if(tmp[0]=="F"&&tmp[1]=="A"&&tmp[2]=="B") {
+                } else if(fields[0]=="F"&&fields[1]=="A"&&fields[2]=="B") {
                     csv = new FABFormatReader(reader);
                     fileFormat=new AxisSetFAB();
                 }
@@ -81,47 +81,47 @@ namespace Graph {
             /// 2i+2. For example, "100,1,0,2,90" fills channels 0 and 1.
             /// </summary>
             public MeasuredDataContent[] getContent() {
-                List<MeasuredDataContent.OperatedData>[] temp = new List<MeasuredDataContent.OperatedData>[3];
-                for(int i=0;i<temp.Length;) temp[i++]=new List<MeasuredDataContent.OperatedData>();
+                List<MeasuredDataContent.OperatedData>[] channels = new List<MeasuredDataContent.OperatedData>[3];
+                for(int i=0;i<channels.Length;) channels[i++]=new List<MeasuredDataContent.OperatedData>();
                 // Counts from the header line, so the number reported on error matches the file
                 // line being parsed. When the first line was data it is line 1 too.
                 int lineNumber=1;
                 try {
                     if(firstLine!="") {
-                        string[] tmp=firstLine.Split(',');
-                        for(int i=0,j=1;j<tmp.Length;j+=2,i++) {
-                            double col0=double.Parse(tmp[0],CultureInfo.InvariantCulture);
-                            double col1=double.Parse(tmp[j],CultureInfo.InvariantCulture);
-                            double col2=double.Parse(tmp[j+1],CultureInfo.InvariantCulture);
-                            temp[i].Add(getData(col0,col1,col2));
+                        string[] fields=firstLine.Split(',');
+                        for(int i=0,j=1;j<fields.Length;j+=2,i++) {
+                            double col0=double.Parse(fields[0],CultureInfo.InvariantCulture);
+                            double col1=double.Parse(fields[j],CultureInfo.InvariantCulture);
+                            double col2=double.Parse(fields[j+1],CultureInfo.InvariantCulture);
+                            channels[i].Add(getData(col0,col1,col2));
                         }
                     }
                     while(!reader.EndOfStream) {
                         string line=reader.ReadLine();
                         lineNumber++;
-                        string[] tmp=line.Split(',');
+                        string[] fields=line.Split(',');
                         // More than three pairs, an odd trailing column, or a non-number makes
                         // this loop throw. The catch below reports every such failure as a
                         // FormatException with the line number.
-                        for(int i=0,j=1;j<tmp.Length;j+=2,i++) {
-                            double col0=double.Parse(tmp[0],CultureInfo.InvariantCulture);
-                            double col1=double.Parse(tmp[j],CultureInfo.InvariantCulture);
-                            double col2=double.Parse(tmp[j+1],CultureInfo.InvariantCulture);
-                            temp[i].Add(getData(col0,col1,col2));
+                        for(int i=0,j=1;j<fields.Length;j+=2,i++) {
+                            double col0=double.Parse(fields[0],CultureInfo.InvariantCulture);
+                            double col1=double.Parse(fields[j],CultureInfo.InvariantCulture);
+                            double col2=double.Parse(fields[j+1],CultureInfo.InvariantCulture);
+                            channels[i].Add(getData(col0,col1,col2));
                         }
                     }
                     // Channels that received no rows are left out of the result, so the array may
                     // hold fewer than three traces.
                     int dataContentNum=0;
-                    for(int i = 0; i < temp.Length; i++) {
-                        if(temp[i].Count>0)
+                    for(int i = 0; i < channels.Length; i++) {
+                        if(channels[i].Count>0)
                             dataContentNum++;
                     }
                     int count=0;
                     MeasuredDataContentOperated[] operated = new MeasuredDataContentOperated[dataContentNum];
-                    for(int i = 0; i < temp.Length; i++,count++) {
-                        if(temp[i].Count>0)
-                            operated[count] = new MeasuredDataContentOperated(temp[i].ToArray());
+                    for(int i = 0; i < channels.Length; i++,count++) {
+                        if(channels[i].Count>0)
+                            operated[count] = new MeasuredDataContentOperated(channels[i].ToArray());
                     }
                     return operated;
                 } catch {
