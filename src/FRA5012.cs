@@ -154,8 +154,7 @@ namespace Graph2nd
 						t.Color2 = TraceSetting.DefaultColorTable[i * 2 + 1];
 						traceSettings.Add(t);
 					}
-					MeasuredData absdata = new MeasuredData(contents, axes, traceSettings);
-					return absdata;
+					return new MeasuredData(contents, axes, traceSettings);
 				} catch {
 					// The original exception is dropped; callers see only this message.
 					throw new Exception("Failed to read data");
@@ -170,10 +169,7 @@ namespace Graph2nd
 				// The point count is read and its reply discarded.
 				device.ReadString("SENS:DATA:SWE:POIN?");
 				
-				string request;
-				request = "SENS:DATA:SWE?";
-
-				string response = device.ReadString(request);
+				string response = device.ReadString("SENS:DATA:SWE?");
 				// The reply is a flat list of triples: frequency, gain in dB, phase.
 				string[] values = response.Split(',');
 				const int Count = 3;

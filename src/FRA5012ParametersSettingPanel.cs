@@ -73,7 +73,7 @@ namespace Graph2nd
                 labels[i].AutoSize = true;
 
                 textBoxes[i] = new TextBox();
-                textBoxes[i].Tag = (object)parameters[i, 1];
+                textBoxes[i].Tag = parameters[i, 1];
                 textBoxes[i].Top = i * 30 + y;
                 textBoxes[i].Width = 100;
                 textBoxes[i].KeyDown += new KeyEventHandler(ParametersSettingPanel_KeyDown);

@@ -268,7 +268,7 @@ namespace Graph2nd
 			// tab lands in the same object that Apply and Save use.
 			this.status = new FRA5012.Status();
 			this.executer = executer;
-			deviceControlPanel.Controller = (GraphLib.DeviceController)fra5012;
+			deviceControlPanel.Controller = fra5012;
 
 			systemParametersPanel=new FRA5012ParametersSettingPanel(fra5012, status, FRA5012.Status.systemParameters);
 			systemTabPage.Controls.Add(systemParametersPanel);

@@ -260,8 +260,7 @@ namespace Graph2nd
                     } else if (key=="MEM:TIT") {
                         command = string.Format("{0} {1},\"{2}\"",key,0,value);
                     } else if(key.StartsWith("SENS:DATA:SPOT:LIM:GAIN:MAX")||key.StartsWith("SENS:DATA:SPOT:LIM:GAIN:MIN")||key.StartsWith("SENS:DATA:SPOT:LIM:PHAS:MAX")||key.StartsWith("SENS:DATA:SPOT:LIM:PHAS:MIN")) {
-                        string[] temp=key.Split(' ');
-                        string commandHead = temp[0];
+                        string commandHead = key.Split(' ')[0];
                         if(!sent[commandHead]) {
                             sent[commandHead]=true;
                             string param="";
@@ -350,7 +349,7 @@ namespace Graph2nd
                     for(int i=0;i<commandHeads.Length;i++) {
                         // The fraction is i/n before each query, so it never reaches 1 inside the
                         // loop; the final notify below sets 1.0.
-                        notify(string.Format("Reading parameters {0} of {1}",i+1,commandHeads.Length),(float)i/(float)commandHeads.Length);
+                        notify(string.Format("Reading parameters {0} of {1}",i+1,commandHeads.Length),(float)i/commandHeads.Length);
                         string commandHead=commandHeads[i];
                         string param=device.ReadString(commandHead+"?;").Trim();
                         // Limit queries reply with three comma values, e.g. "a,b,c" stored as
@@ -360,8 +359,7 @@ namespace Graph2nd
                         if(commandHead=="SENS:DATA:SPOT:LIM:GAIN:MAX"||commandHead=="SENS:DATA:SPOT:LIM:GAIN:MIN"||commandHead=="SENS:DATA:SPOT:LIM:PHAS:MAX"||commandHead=="SENS:DATA:SPOT:LIM:PHAS:MIN") {
                             string[] ans=param.Split(',');
                             for(int j=0;j<3;j++) {
-                                string str = string.Format("{0} {1}",commandHead,j);
-                                table[str]=ans[j];
+                                table[string.Format("{0} {1}",commandHead,j)]=ans[j];
                             }
                         } else {
                             table[commandHead]=param;
@@ -369,8 +367,7 @@ namespace Graph2nd
                     }
 
                     notify("",1.0f);
-                    Status st=new Status(table);
-                    return st;
+                    return new Status(table);
                 } catch(FormatException) {
                     throw new Exception("Failed to get status.");
                 }

@@ -141,7 +141,7 @@ namespace Graph2nd
 			if(e.KeyData==Keys.Return){
 				TextBox tb=(TextBox)sender;
 				string parameterCode=(string)tb.Tag;
-				this.status[(string)tb.Tag]=tb.Text;
+				this.status[parameterCode]=tb.Text;
 				// Return sends the single parameter straight to the device, formatted as "code
 				// value;".
 				controller.sendCommand(string.Format("{0} {1};", parameterCode, tb.Text));

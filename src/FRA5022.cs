@@ -156,8 +156,7 @@ namespace Graph2nd
 					t.Color2 = TraceSetting.DefaultColorTable[1];
 					traceSettings.Add(t);
 			
-					MeasuredData absdata = new MeasuredData(contents, axes, traceSettings);
-					return absdata;
+					return new MeasuredData(contents, axes, traceSettings);
 				} catch {
 					throw new Exception("Failed to read data");
 				}

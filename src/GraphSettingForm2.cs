@@ -521,8 +521,8 @@ namespace Graph2nd
 			// The width and height setters throw if the value lies outside 1 to 10000, so a stored
 			// size must stay in that range.
 			graphColor.BackColor = graphSetting.Color;
-			graphWidth.Value = (decimal)graphSetting.Width;
-			graphHeight.Value = (decimal)graphSetting.Height;
+			graphWidth.Value = graphSetting.Width;
+			graphHeight.Value = graphSetting.Height;
 
 			// フォント設定
 			fontFileNameText.Font = graphSetting.FileNameFont.Font;
@@ -693,8 +693,7 @@ namespace Graph2nd
 		/// </summary>
 		private void graphColor_Click(object sender, System.EventArgs e)
 		{
-			Color color = Utility.ColorSelectDialog(graphColor.BackColor);
-			graphColor.BackColor = color;
+			graphColor.BackColor = Utility.ColorSelectDialog(graphColor.BackColor);
 		}
 
 		/// <summary>
