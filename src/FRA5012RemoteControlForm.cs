@@ -244,7 +244,7 @@ namespace Graph2nd
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
 			this.MaximizeBox = false;
-			this.Name = "FRA5014RemoteControlForm";
+			this.Name = "FRA5012RemoteControlForm";
 			this.Text = "Remote control";
 			this.tabControl.ResumeLayout(false);
 			this.ResumeLayout(false);
